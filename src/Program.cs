@@ -36,6 +36,11 @@ namespace Uninstall
                 }
             }
 
+            if (key.Length == 0)
+            {
+                return;
+            }
+
             string systemFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.System);
 
             Process msiExec = new Process();

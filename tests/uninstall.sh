@@ -15,7 +15,7 @@ printf '%s\n' "$upgrade {AAAAAAAA-1111-1111-1111-111111111111}" "$other {BBBBBBB
 left=$(head -2 "$MSI_PRODUCTS")
 stubs/run "$upgrade"
 check "removes the product listed last under the upgrade code" "$left"
-stubs/run {33333333-3333-3333-3333-333333333333}
-check "an upgrade code with no product changes nothing" "$left"
+started=$(stubs/run {33333333-3333-3333-3333-333333333333} 2>&1)
+check "an upgrade code with no product starts no uninstall" "$left$started"
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
