@@ -41,7 +41,7 @@ namespace Uninstall
                 return;
             }
 
-            string systemFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.System);
+            string systemFolder = Environment.GetFolderPath(Environment.SpecialFolder.System);
 
             Process msiExec = new Process();
             msiExec.StartInfo.FileName = systemFolder + @"\msiexec.exe";
